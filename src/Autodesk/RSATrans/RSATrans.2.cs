@@ -1,0 +1,26 @@
+using System;
+
+namespace Autodesk.RSATrans
+{
+    internal class RSATrans
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            // Any exception ends the run with only its message printed; Main still returns
+            // normally.
+            try
+            {
+                JsonToRSA jsonToRSA     = new JsonToRSA();
+                jsonToRSA.Run(args);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
+        }
+    } // class RSATrans
+} // namespace Autodesk.RSATrans
