@@ -81,11 +81,16 @@ namespace Autodesk.RSATrans
   /// Root of the model file. Properties without a JsonPropertyName are filled by Convert from the
   /// matching string inputs, and are never read from the file.
   /// </summary>
-  class JsonModel
+  partial class JsonModel
   {
     [JsonPropertyName("attributes")]
     public JsonAttributes Attributes { get; set; }
 
+    /// <summary>
+    /// Lists absent from the JSON stay null; RSAModel checks Nodes, Bars, BarOffsets,
+    /// BarReleases, BarRigidLinks, Elems, StructureLines, Supports and LoadCases for null
+    /// before using them.
+    /// </summary>
     [JsonPropertyName("beamElements")]
     public List<JsonBar> Bars { get; set; }
 
@@ -370,25 +375,34 @@ namespace Autodesk.RSATrans
     public string StructureType { get; set; }
   };
 
-  class StructuralNode
+  partial class StructuralNode
   {
+    /// <summary>
+    /// The id is the node number; bars, elements, supports and rigid links refer to nodes by it.
+    /// </summary>
     public int id;
     public double x;
     public double y;
     public double z;
   }
 
-  class JsonBar
+  partial class JsonBar
   {
     [JsonPropertyName("id")]
     public int Id { get; set; }
 
+    /// <summary>
+    /// N1 and N2 are node ids.
+    /// </summary>
     [JsonPropertyName("n1")]
     public int N1 { get; set; }
 
     [JsonPropertyName("n2")]
     public int N2 { get; set; }
 
+    /// <summary>
+    /// Matched against JsonSection.Id; no match leaves the bar with an empty section name.
+    /// </summary>
     [JsonPropertyName("sectionId")]
     public int SectionId { get; set; }
 
@@ -401,6 +415,10 @@ namespace Autodesk.RSATrans
     [JsonPropertyName("releaseEndId")]
     public int ReleaseEndId { get; set; }
 
+    /// <summary>
+    /// EccentricityId and ReleaseId match JsonBarOffset.Id and BarRelease.id; an id with no
+    /// match applies nothing.
+    /// </summary>
     public int ReleaseId { get; set; }
 
     [JsonPropertyName("eccentricityId")]
@@ -409,18 +427,27 @@ namespace Autodesk.RSATrans
     [JsonPropertyName("twist")]
     public double Twist { get; set; }
 
+    /// <summary>
+    /// Parsed case-insensitively into MemberType; anything that does not parse means Basic.
+    /// </summary>
     [JsonPropertyName("type")]
     public string Type { get; set; }
 
+    /// <summary>
+    /// Inactive bars are still created, then flagged inactive.
+    /// </summary>
     [JsonPropertyName("inactive")]
     public bool Inactive { get; set; }
   }
 
-  class JsonElem
+  partial class JsonElem
   {
     [JsonPropertyName("id")]
     public int Id { get; set; }
 
+    /// <summary>
+    /// N1 to N4 are node ids; N4 of 0 or less makes a triangle.
+    /// </summary>
     [JsonPropertyName("n1")]
     public int N1 { get; set; }
 
@@ -433,21 +460,33 @@ namespace Autodesk.RSATrans
     [JsonPropertyName("n4")]
     public int N4 { get; set; }
 
+    /// <summary>
+    /// Selects the thickness label and splits model groups into per-section panel sets.
+    /// </summary>
     [JsonPropertyName("sectionId")]
     public int SectionId { get; set; }
 
+    /// <summary>
+    /// Matched against JsonModelGroup.Id for panel grouping.
+    /// </summary>
     [JsonPropertyName("modelGroupId")]
     public int ModelGroupId { get; set; }
 
+    /// <summary>
+    /// Inactive elements get no finite element and no panel.
+    /// </summary>
     [JsonPropertyName("inactive")]
     public bool Inactive { get; set; }
   }
 
-  class JsonBarOffset
+  partial class JsonBarOffset
   {
     [JsonPropertyName("id")]
     public int Id { get; set; }
 
+    /// <summary>
+    /// Used verbatim as the bar-offset label name.
+    /// </summary>
     [JsonPropertyName("name")]
     public string Name { get; set; }
 
@@ -488,11 +527,14 @@ namespace Autodesk.RSATrans
     public double EndZLocal { get; set; }
   }
 
-  class JsonBarRigidLink
+  partial class JsonBarRigidLink
   {
     [JsonPropertyName("id")]
     public int Id { get; set; }
 
+    /// <summary>
+    /// N1 goes to the rigid link as the single node, N2 as text.
+    /// </summary>
     [JsonPropertyName("n1")]
     public int N1 { get; set; }
 
@@ -500,7 +542,7 @@ namespace Autodesk.RSATrans
     public int N2 { get; set; }
   }
 
-  class JsonLoadCase
+  partial class JsonLoadCase
   {
     [JsonPropertyName("id")]
     public int Id { get; set; }
@@ -509,15 +551,27 @@ namespace Autodesk.RSATrans
 
     [JsonPropertyName("nature")]
     public string NatureStr { get; set; }
+    /// <summary>
+    /// One above the IRobotCaseNature value.
+    /// </summary>
     public int Nature { get; set; }
 
     [JsonPropertyName("type")]
     public string TypeStr { get; set; }
+    /// <summary>
+    /// 3 gives a uniform bar load, 4 a uniform surface load, anything else an empty case.
+    /// </summary>
     public int Type { get; set; }
 
+    /// <summary>
+    /// Section ids whose elements take a surface load; used in preference to Members.
+    /// </summary>
     [JsonPropertyName("sections")]
     public List<int> Sections { get; set; }
 
+    /// <summary>
+    /// Joined with spaces into selection text: bars for type 3, finite elements for type 4.
+    /// </summary>
     [JsonPropertyName("members")]
     public List<string> Members { get; set; }
 
@@ -596,7 +650,7 @@ namespace Autodesk.RSATrans
     }
   }
 
-  class JsonSection
+  partial class JsonSection
   {
     [JsonPropertyName("id")]
     public int Id { get; set; }
@@ -607,6 +661,10 @@ namespace Autodesk.RSATrans
     [JsonPropertyName("database")]
     public string Database{ get; set; }
 
+    /// <summary>
+    /// 0 means no material, and the section's panels get no thickness label; a nonzero id must
+    /// match a JsonMaterial.
+    /// </summary>
     [JsonPropertyName("materialId")]
     public int MaterialId { get; set; }
 
@@ -649,11 +707,14 @@ namespace Autodesk.RSATrans
     [JsonPropertyName("vpz")]
     public double Vpz { get; set; }
 
+    /// <summary>
+    /// Written into the thickness label text, e.g. "Iso t=0.2".
+    /// </summary>
     [JsonPropertyName("depth")]
     public double Depth { get; set; }
   }
 
-  class JsonModelGroup
+  partial class JsonModelGroup
   {
     [JsonPropertyName("id")]
     public int Id { get; set; }
@@ -661,11 +722,14 @@ namespace Autodesk.RSATrans
     [JsonPropertyName("name")]
     public string Name { get; set; }
 
+    /// <summary>
+    /// Exactly "3D" keeps the group's elements out of named panel groups.
+    /// </summary>
     [JsonPropertyName("surfaceType")]
     public string SurfaceType { get; set; }
   }
 
-  class JsonMaterial
+  partial class JsonMaterial
   {
     [JsonPropertyName("id")]
     public int Id { get; set; }
@@ -718,8 +782,11 @@ namespace Autodesk.RSATrans
     }
   }
 
-  class JsonSupport
+  partial class JsonSupport
   {
+    /// <summary>
+    /// The id of the node that receives the support label.
+    /// </summary>
     [JsonPropertyName("nodeId")]
     public int Id { get; set; }
 
@@ -857,7 +924,7 @@ namespace Autodesk.RSATrans
     }
   }
 
-  class BarRelease
+  partial class BarRelease
   {
     public int id;
     public ReleaseEnd start;
@@ -879,7 +946,7 @@ namespace Autodesk.RSATrans
 
     /// <summary>
     /// Every pinned-pinned release gets the same name, and other releases are named by their
-    /// numbered id.
+    /// numbered id: id 12 gives "Release_12".
     /// </summary>
     public string Name()
     {
@@ -894,11 +961,14 @@ namespace Autodesk.RSATrans
     }
   }
 
-  class StructureLinePoint
+  partial class StructureLinePoint
   {
     public double x;
     public double y;
     public double z;
+    /// <summary>
+    /// Consecutive arc points pair up: the first starts an arc, the second becomes its P2.
+    /// </summary>
     public bool isArc;
   }
 
@@ -914,15 +984,30 @@ namespace Autodesk.RSATrans
     public List<string> Geometry { get; set; }
   }
 
-  class StructureLine
+  partial class StructureLine
   {
+    /// <summary>
+    /// The line with id 1 also becomes a moving-load route.
+    /// </summary>
     public int id;
+    /// <summary>
+    /// Names both the structural object and any moving case made from it.
+    /// </summary>
     public string name = "";
     public List<StructureLinePoint> polyline = new List<StructureLinePoint>();
   }
 
   static class Helper
   {
+    /// <summary>
+    /// The COM class registered for the class id, else the class of this build that carries that
+    /// Guid (the kernel stand-in where no COM registry answers).
+    /// </summary>
+    public static Type GetTypeFromCLSID(Guid clsid)
+    {
+      return Type.GetTypeFromCLSID(clsid) ?? Array.Find(typeof(Helper).Assembly.GetTypes(), t => t.IsClass && t.GUID == clsid);
+    }
+
     public static bool FuzzyEquals(double value1, double value2, double delta)
     {
       return Math.Abs(value1 - value2) <= delta;
