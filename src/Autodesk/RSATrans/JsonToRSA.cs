@@ -200,7 +200,7 @@ namespace Autodesk.RSATrans
 
         bool InitializeRSA()
         {
-            Type rsaKernel = Type.GetTypeFromCLSID(new Guid("1BA3336B-9F38-4F06-B832-5961741C4F33"));
+            Type rsaKernel = Helper.GetTypeFromCLSID(new Guid("1BA3336B-9F38-4F06-B832-5961741C4F33"));
             kernel = (KernelOM.RobotKernel)Activator.CreateInstance(rsaKernel);
 
             Console.WriteLine("Initializing {0} v{1}", kernel.ProgramName, kernel.Version);
@@ -676,10 +676,10 @@ namespace Autodesk.RSATrans
 
             if (release.type[index] != ReleaseType.Fixed)
             {
-                // Fractional releases use a relative value and every other non-fixed type uses an
-                // absolute one. Free therefore gets the absolute mode but no stiffness value
-                // below.
-                KernelOM.IRobotBarEndReleaseValue prop = release.type[index] == ReleaseType.Fractional ? KernelOM.IRobotBarEndReleaseValue.I_BERV_DEPENDRELATIVE : KernelOM.IRobotBarEndReleaseValue.I_BERV_DEPENDABSOLUTE;
+                // Fractional releases use a reduced (relative) elastic value and every other
+                // non-fixed type a plain (absolute) elastic one. Free therefore gets the elastic
+                // mode but no stiffness value below.
+                KernelOM.IRobotBarEndReleaseValue prop = release.type[index] == ReleaseType.Fractional ? KernelOM.IRobotBarEndReleaseValue.I_BERV_ELASTIC_REDUCED : KernelOM.IRobotBarEndReleaseValue.I_BERV_ELASTIC;
                 if (index == 0)
                 {
                     barEndReleaseData.UX = prop;

@@ -345,7 +345,7 @@ namespace Autodesk.RSATrans
 
 
                 // The numbers array is created from its COM class id and is 1-based, hence i + 1.
-                RobotNumbersArray numbersArray  = (RobotNumbersArray)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("0E2B6D68-A3D8-46DC-98A7-F17B0BB5C55C")));
+                RobotNumbersArray numbersArray  = (RobotNumbersArray)Activator.CreateInstance(Helper.GetTypeFromCLSID(new Guid("0E2B6D68-A3D8-46DC-98A7-F17B0BB5C55C")));
                 numbersArray.SetSize(nodeCount);
                 for (int i = 0; i < nodeCount; ++i)
                     numbersArray.Set(i + 1, nodeQueue.ElementAt(i));
