@@ -356,7 +356,7 @@ namespace Autodesk.RSATrans
             structure.FiniteElems.Update();
 
             if (elemCount > 0)
-                ConsoleHelper.WriteCount("shell elemen", elemCount);
+                ConsoleHelper.WriteCount("shell element", elemCount);
         }
 
         // -----------------------------------------------------------------
