@@ -72,12 +72,12 @@ namespace KernelOM
         }
     }
 
-    public class StructureNode : IRobotDataObject
+    /// <summary>
+    /// A numbered node, bar or object with the labels set on it by type.
+    /// </summary>
+    public class LabelledObject : IRobotDataObject
     {
         public int Number { get; set; }
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Z { get; set; }
         public Dictionary<IRobotLabelType, string> Labels { get; } = new Dictionary<IRobotLabelType, string>();
 
         public void SetLabel(IRobotLabelType lab_type, string lab_name)
@@ -86,12 +86,18 @@ namespace KernelOM
         }
     }
 
+    public class StructureNode : LabelledObject
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Z { get; set; }
+    }
+
     /// <summary>
     /// A new bar is standard, not a truss bar and active.
     /// </summary>
-    public class StructureBar : IRobotBar
+    public class StructureBar : LabelledObject, IRobotBar
     {
-        public int Number { get; set; }
         public int StartNode { get; set; }
         public int EndNode { get; set; }
         public string SectionName { get; set; }
@@ -100,12 +106,6 @@ namespace KernelOM
         public IRobotBarTensionCompression TensionCompression { get; set; }
         public bool TrussBar { get; set; }
         public bool InactiveBar { get; set; }
-        public Dictionary<IRobotLabelType, string> Labels { get; } = new Dictionary<IRobotLabelType, string>();
-
-        public void SetLabel(IRobotLabelType lab_type, string lab_name)
-        {
-            Labels[lab_type] = lab_name;
-        }
     }
 
     public class NodeServer : SortedDictionary<int, StructureNode>

@@ -181,18 +181,11 @@ namespace KernelOM
     /// A structural object: a panel over finite elements, or an object whose Main part holds a
     /// geometry.
     /// </summary>
-    public class RobotObjObject : IRobotObjObject
+    public class RobotObjObject : LabelledObject, IRobotObjObject
     {
-        public int Number { get; set; }
         public string NameTemplate { get; set; }
         public string FiniteElems { get; set; }
         public RobotObjPartMain Main { get; } = new RobotObjPartMain();
-        public Dictionary<IRobotLabelType, string> Labels { get; } = new Dictionary<IRobotLabelType, string>();
-
-        public void SetLabel(IRobotLabelType lab_type, string lab_name)
-        {
-            Labels[lab_type] = lab_name;
-        }
 
         public void Initialize()
         {
