@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using Xunit;
+using static Autodesk.RSATrans.Tests.ProgramRun;
 
 namespace Autodesk.RSATrans.Tests
 {
@@ -11,9 +12,6 @@ namespace Autodesk.RSATrans.Tests
     /// </summary>
     public class JobTests
     {
-        private static double Number(JsonElement element, string name) => element.GetProperty(name).GetDouble();
-        private static string Text(JsonElement element, string name) => element.GetProperty(name).ToString();
-
         [Fact]
         public void Job1_ReadsTheConfigurationOrSaysWhyNot()
         {

@@ -59,6 +59,9 @@ namespace Autodesk.RSATrans.Tests
             return Structure.GetProperty("Labels").EnumerateArray().Single(l => l.GetProperty("Name").GetString() == name).GetProperty("Data");
         }
 
+        public static double Number(JsonElement element, string name) => element.GetProperty(name).GetDouble();
+        public static string Text(JsonElement element, string name) => element.GetProperty(name).ToString();
+
         public static int[] Numbers(JsonElement array)
         {
             return array.EnumerateArray().Select(n => n.GetInt32()).ToArray();

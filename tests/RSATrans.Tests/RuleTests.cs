@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text.Json;
 using Xunit;
+using static Autodesk.RSATrans.Tests.ProgramRun;
 
 namespace Autodesk.RSATrans.Tests
 {
@@ -11,9 +12,6 @@ namespace Autodesk.RSATrans.Tests
     /// </summary>
     public class RuleTests
     {
-        private static double Number(JsonElement element, string name) => element.GetProperty(name).GetDouble();
-        private static string Text(JsonElement element, string name) => element.GetProperty(name).ToString();
-
         private static JsonModel Convert(string json)
         {
             var model = JsonSerializer.Deserialize<JsonModel>(json);
