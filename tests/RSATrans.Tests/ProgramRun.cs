@@ -19,6 +19,7 @@ namespace Autodesk.RSATrans.Tests
         public string ConfigFile => Path.Combine(Folder, "config.json");
         public string OutputFile => Path.Combine(Folder, "model.rtd");
         public string Printed { get; private set; }
+        private JsonElement? project;
 
         public static ProgramRun Start(string model, string results = null)
         {
@@ -37,6 +38,7 @@ namespace Autodesk.RSATrans.Tests
 
         public string Main(params string[] args)
         {
+            project = null;
             var printed = new StringWriter();
             TextWriter console = Console.Out;
             Console.SetOut(printed);
@@ -51,7 +53,7 @@ namespace Autodesk.RSATrans.Tests
             return Printed = printed.ToString();
         }
 
-        public JsonElement Project => JsonDocument.Parse(File.ReadAllText(OutputFile)).RootElement;
+        public JsonElement Project => project ??= JsonDocument.Parse(File.ReadAllText(OutputFile)).RootElement;
         public JsonElement Structure => Project.GetProperty("Structure");
 
         public JsonElement Label(string name)
