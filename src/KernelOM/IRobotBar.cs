@@ -11,11 +11,26 @@ namespace KernelOM
     public interface IRobotBar : IRobotDataObject
     {
         /// <summary>
+        /// The slots of IRobotDataObject come first, as in IRobotObjObject: one before SetLabel and
+        /// five after it. Each _VtblGap method fills the slots that are not declared, so that every
+        /// member lands on the slot its DispId gives.
+        /// </summary>
+        [SpecialName][MethodImpl(MethodImplOptions.InternalCall)]
+        void _VtblGap1_1();
+
+        /// <summary>
         /// InternalCall with a DispId routes the call through COM; the DispId must match the host's
-        /// type library, not the declaration order here.
+        /// type library, and the declaration order with its gaps the host's vtable.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1610743809)]
         void SetLabel([In] IRobotLabelType lab_type, [In, MarshalAs(UnmanagedType.BStr)] string lab_name);
+
+        /// <summary>
+        /// The five remaining slots of IRobotDataObject and the nine of this interface before
+        /// TensionCompression (1610809344 to 1610809352).
+        /// </summary>
+        [SpecialName][MethodImpl(MethodImplOptions.InternalCall)]
+        void _VtblGap2_14();
 
         /// <summary>
         /// Getter and setter share one DispId, as COM property get and put do.
@@ -30,6 +45,9 @@ namespace KernelOM
             set;
         }
 
+        [SpecialName][MethodImpl(MethodImplOptions.InternalCall)]
+        void _VtblGap3_8();
+
         [DispId(1610809363)]
         bool TrussBar
         {
@@ -39,6 +57,9 @@ namespace KernelOM
             [param: In]
             set;
         }
+
+        [SpecialName][MethodImpl(MethodImplOptions.InternalCall)]
+        void _VtblGap4_8();
 
         [DispId(1610809373)]
         bool InactiveBar

@@ -19,11 +19,22 @@ namespace KernelOM
         }
 
         /// <summary>
+        /// Each _VtblGap method fills the native slots that are not declared, so that every member
+        /// lands on the slot its DispId gives: three before LoadFromDBase, one before SetValue,
+        /// four before CalcNonstdGeometry and two before MaterialName.
+        /// </summary>
+        [SpecialName][MethodImpl(MethodImplOptions.InternalCall)]
+        void _VtblGap1_3();
+
+        /// <summary>
         /// LoadFromDBase returns an int status from the host; callers should check it before
         /// relying on the section values.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1610743815)]
         int LoadFromDBase([In, MarshalAs(UnmanagedType.BStr)] string section_name);
+
+        [SpecialName][MethodImpl(MethodImplOptions.InternalCall)]
+        void _VtblGap2_1();
 
         /// <summary>
         /// Writes one attribute chosen by the enum; several calls are needed to fill a section, and
@@ -32,12 +43,18 @@ namespace KernelOM
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1610743817)]
         void SetValue([In] IRobotBarSectionDataValue _attribute, [In] double _value);
 
+        [SpecialName][MethodImpl(MethodImplOptions.InternalCall)]
+        void _VtblGap3_4();
+
         /// <summary>
         /// Takes no arguments and works from the values already set, so it belongs after the
         /// SetValue calls it depends on.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1610743822)]
         void CalcNonstdGeometry();
+
+        [SpecialName][MethodImpl(MethodImplOptions.InternalCall)]
+        void _VtblGap4_2();
 
         /// <summary>
         /// A BStr string, marshalled both ways as a COM BSTR.

@@ -166,6 +166,22 @@ namespace KernelOM
         public void CalcNonstdGeometry()
         {
         }
+
+        public void _VtblGap1_3()
+        {
+        }
+
+        public void _VtblGap2_1()
+        {
+        }
+
+        public void _VtblGap3_4()
+        {
+        }
+
+        public void _VtblGap4_2()
+        {
+        }
     }
 
     /// <summary>

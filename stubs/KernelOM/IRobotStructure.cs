@@ -106,6 +106,22 @@ namespace KernelOM
         public IRobotBarTensionCompression TensionCompression { get; set; }
         public bool TrussBar { get; set; }
         public bool InactiveBar { get; set; }
+
+        public void _VtblGap1_1()
+        {
+        }
+
+        public void _VtblGap2_14()
+        {
+        }
+
+        public void _VtblGap3_8()
+        {
+        }
+
+        public void _VtblGap4_8()
+        {
+        }
     }
 
     public class NodeServer : SortedDictionary<int, StructureNode>
