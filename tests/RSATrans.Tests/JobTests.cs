@@ -147,9 +147,28 @@ namespace Autodesk.RSATrans.Tests
 
             var panels = Enumerable.Range(1, 4).Select(n => run.Item("Objects", n))
                 .Select(p => (Text(p, "NameTemplate"), Text(p, "FiniteElems"), Text(p.GetProperty("Labels"), "I_LT_PANEL_THICKNESS")));
-            Assert.Equal(new[] { ("Deck", "1 3", "Iso t=0.2"), ("Deck", "2", "Ortho t=0.15"), ("", "4", "Iso t=0.2"), ("", "5", "Iso t=0.2") }, panels);
-            Assert.Equal(0.2, Number(run.Label("Iso t=0.2").GetProperty("Data"), "ThickConst"));
-            Assert.Equal(1.5, Number(run.Label("Ortho t=0.15").GetProperty("Data"), "N1"));
+            Assert.Equal(new[] { ("Deck", "1 3", "Iso t=0.2 C30"), ("Deck", "2", "Ortho t=0.15 CLT"), ("", "4", "Iso t=0.2 C30"), ("", "5", "Iso t=0.2 C30") }, panels);
+            Assert.Equal(0.2, Number(run.Label("Iso t=0.2 C30").GetProperty("Data"), "ThickConst"));
+            Assert.Equal(1.5, Number(run.Label("Ortho t=0.15 CLT").GetProperty("Data"), "N1"));
+
+            // Equal depths of two materials keep a thickness each; a section without a material
+            // gives its element no panel.
+            var slab = ProgramRun.Start("""
+            {
+              "attributes": {}, "nodes": [ "1 0 0 0", "2 1 0 0", "3 1 1 0" ],
+              "shellElements": [
+                { "id": 1, "n1": 1, "n2": 2, "n3": 3, "sectionId": 1, "modelGroupId": 1 },
+                { "id": 2, "n1": 1, "n2": 2, "n3": 3, "sectionId": 2, "modelGroupId": 1 },
+                { "id": 3, "n1": 1, "n2": 2, "n3": 3, "sectionId": 3, "modelGroupId": 1 }
+              ],
+              "modelGroups": [ { "id": 1, "name": "Slab" } ],
+              "materials": [ { "id": 1, "name": "C30", "e": 33 }, { "id": 2, "name": "C50", "e": 37 } ],
+              "sections": [ { "id": 1, "materialId": 1, "depth": 0.25 }, { "id": 2, "materialId": 2, "depth": 0.25 }, { "id": 3, "depth": 0.25 } ]
+            }
+            """);
+            Assert.Equal(new[] { "Iso t=0.25 C30", "Iso t=0.25 C50" },
+                         slab.Structure.GetProperty("Objects").EnumerateObject().Select(p => Text(p.Value.GetProperty("Labels"), "I_LT_PANEL_THICKNESS")));
+            Assert.Equal("C50", Text(slab.Label("Iso t=0.25 C50"), "MaterialName"));
         }
 
         [Fact]

@@ -585,9 +585,9 @@ namespace Autodesk.RSATrans
             JsonMaterial mat = jsonModel.Materials.Find(s => s.Id == section.MaterialId);
 
             bool isOrtho = mat.IsOrthotropic();
-            // The label name is built from the depth, for example "Iso t=0.2". Two sections of
-            // equal depth and type therefore share the same name.
-            string name = (isOrtho ? "Ortho t=" : "Iso t=") + section.Depth;
+            // The label name is built from the depth and the material, for example "Iso t=0.2 C30",
+            // so two sections share a label only when both are the same.
+            string name = (isOrtho ? "Ortho t=" : "Iso t=") + section.Depth + " " + mat.Name;
             KernelOM.IRobotLabel label = structure.Labels.Create(KernelOM.IRobotLabelType.I_LT_PANEL_THICKNESS, name);
             KernelOM.RobotThicknessData thickness = label.Data as KernelOM.RobotThicknessData;
             thickness.MaterialName = mat.Name;

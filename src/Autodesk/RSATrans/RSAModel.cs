@@ -385,8 +385,8 @@ namespace Autodesk.RSATrans
             }
 
             // Grouped panels are made first and record the element ids they consume.
-            // ProcessSingleElems then makes one unnamed panel per active element left over,
-            // including those of groups that produced no panels.
+            // ProcessSingleElems then makes one unnamed panel per active element left over whose
+            // section has a material, including those of groups that produced no panels.
             List< int > processed_elem  = new List< int >();
             int elemCount   = this.ProcessGroupedElems(namedModelGroups, processed_elem);
             elemCount       += this.ProcessSingleElems(processed_elem);
@@ -399,6 +399,11 @@ namespace Autodesk.RSATrans
 
         private int GeneratePanels(string elemList, int sectionId, string panelName)
         {
+            // sectionId must match a section, and a nonzero MaterialId must match a material.
+            JsonSection section     = jsonModel.Sections.Find(s => s.Id == sectionId);
+            if (section.MaterialId == 0)
+                return 0;   // no material assigned, skip panels
+
             // Panels are created over the space-separated element list from the next free object
             // number; the returned collection holds the new panel numbers and may hold several.
             int                 freePanelNumber     = structure.Objects.FreeNumber;
@@ -406,15 +411,12 @@ namespace Autodesk.RSATrans
             if (panelCollection.Count == 0)
                 return 0;   // no valid panels
             
-            // sectionId must match a section, and a nonzero MaterialId must match a material.
-            JsonSection section     = jsonModel.Sections.Find(s => s.Id == sectionId);
-            if (section.MaterialId == 0)
-                return 0;   // no material assigned, skip panels
-
-            bool                        bIsOrhotropic   = jsonModel.Materials.Find(m => m.Id == section.MaterialId).IsOrthotropic();
-            // For Depth 0.2 this gives "Iso t=0.2" or "Ortho t=0.2". Depth is formatted with the
-            // current culture, so a comma-decimal culture gives "Iso t=0,2".
-            string                      thickness       = ( bIsOrhotropic ? "Ortho t=" : "Iso t=") + section.Depth.ToString();
+            JsonMaterial                material        = jsonModel.Materials.Find(m => m.Id == section.MaterialId);
+            bool                        bIsOrhotropic   = material.IsOrthotropic();
+            // For Depth 0.2 and material C30 this gives "Iso t=0.2 C30" or "Ortho t=0.2 C30", the
+            // name FESectionLabels stored. Depth is formatted with the current culture, so a
+            // comma-decimal culture gives "Iso t=0,2 C30".
+            string                      thickness       = ( bIsOrhotropic ? "Ortho t=" : "Iso t=") + section.Depth.ToString() + " " + material.Name;
 
             for (int panelIndex = 1; panelIndex <= panelCollection.Count; ++panelIndex)
             {
