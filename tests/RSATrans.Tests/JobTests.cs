@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -57,19 +58,30 @@ namespace Autodesk.RSATrans.Tests
         [Fact]
         public void Job3_ReadsTheModel()
         {
-            var run = ProgramRun.Start("""
+            // A machine whose culture writes a decimal comma reads the model's points all the same.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            ProgramRun run;
+            try
             {
-              "attributes": { "structureType": "SPACE_FRAME" },
-              "nodes": [ "1 0 0 0", "2 2 0 0", "3 x 0 0", "4 1 1" ],
-              "beamElements": [ { "id": 7, "n1": 1, "n2": 2, "releaseStartId": 4 } ],
-              "releases": [ { "id": 4, "dy": "free" } ],
-              "sections": [],
-              "loadCases": [ { "id": 1, "name": "Snow", "nature": "2", "type": "3", "fz": "-4.5", "members": [ "7" ] } ]
+                run = ProgramRun.Start("""
+                {
+                  "attributes": { "structureType": "SPACE_FRAME" },
+                  "nodes": [ "1 0 0 0", "2 2.5 0 0", "3 x 0 0", "4 1 1" ],
+                  "beamElements": [ { "id": 7, "n1": 1, "n2": 2, "releaseStartId": 4 } ],
+                  "releases": [ { "id": 4, "dy": "free" } ],
+                  "sections": [],
+                  "loadCases": [ { "id": 1, "name": "Snow", "nature": "2", "type": "3", "fz": "-4.5", "members": [ "7" ] } ]
+                }
+                """);
             }
-            """);
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Contains("Create 2 nodes", run.Printed);
             Assert.Contains("Create 1 release", run.Printed);
-            Assert.Equal(2, Number(run.Item("Nodes", 2), "X"));
+            Assert.Equal(2.5, Number(run.Item("Nodes", 2), "X"));
             Assert.Equal("Release_1", Text(run.Item("Bars", 7).GetProperty("Labels"), "I_LT_BAR_RELEASE"));
             JsonElement snow = run.Item("Cases", 1);
             Assert.Equal(1, Number(snow, "Nature"));

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -132,8 +133,8 @@ namespace Autodesk.RSATrans
 
     /// <summary>
     /// Each node string must be "id x y z", separated by single spaces. Any other token count, or a
-    /// token that fails to parse, drops the node without an error. Parsing uses the current
-    /// culture.
+    /// token that fails to parse, drops the node without an error. Numbers are read with the
+    /// invariant culture, so the decimal separator is a point on every machine.
     /// </summary>
     void ConvertNodes()
     {
@@ -157,15 +158,15 @@ namespace Autodesk.RSATrans
             {
               n.id = nodeId;
               double x;
-              if (Double.TryParse(t[1], out x))
+              if (Double.TryParse(t[1], CultureInfo.InvariantCulture, out x))
               {
                 n.x = x;
                 double y;
-                if (Double.TryParse(t[2], out y))
+                if (Double.TryParse(t[2], CultureInfo.InvariantCulture, out y))
                 {
                   n.y = y;
                   double z;
-                  if (Double.TryParse(t[3], out z))
+                  if (Double.TryParse(t[3], CultureInfo.InvariantCulture, out z))
                   {
                     n.z = z;
                     Nodes.Add(n);
@@ -281,15 +282,15 @@ namespace Autodesk.RSATrans
             {
               StructureLinePoint point = new StructureLinePoint();
               double x;
-              if (Double.TryParse(t[0], out x))
+              if (Double.TryParse(t[0], CultureInfo.InvariantCulture, out x))
               {
                 point.x = x;
                 double y;
-                if (Double.TryParse(t[1], out y))
+                if (Double.TryParse(t[1], CultureInfo.InvariantCulture, out y))
                 {
                   point.y = y;
                   double z;
-                  if (Double.TryParse(t[2], out z))
+                  if (Double.TryParse(t[2], CultureInfo.InvariantCulture, out z))
                   {
                     point.z = z;
                     if (  t.Length >= 4
@@ -617,33 +618,33 @@ namespace Autodesk.RSATrans
       }
 
       double fx;
-      if (Double.TryParse(FxStr, out fx))
+      if (Double.TryParse(FxStr, CultureInfo.InvariantCulture, out fx))
       {
         Fx = fx;
       }
       double fy;
-      if (Double.TryParse(FyStr, out fy))
+      if (Double.TryParse(FyStr, CultureInfo.InvariantCulture, out fy))
       {
         Fy = fy;
       }
       double fz;
-      if (Double.TryParse(FzStr, out fz))
+      if (Double.TryParse(FzStr, CultureInfo.InvariantCulture, out fz))
       {
         Fz = fz;
       }
 
       double mx;
-      if (Double.TryParse(MxStr, out mx))
+      if (Double.TryParse(MxStr, CultureInfo.InvariantCulture, out mx))
       {
         Mx = mx;
       }
       double my;
-      if (Double.TryParse(MyStr, out my))
+      if (Double.TryParse(MyStr, CultureInfo.InvariantCulture, out my))
       {
         My = my;
       }
       double mz;
-      if (Double.TryParse(MzStr, out mz))
+      if (Double.TryParse(MzStr, CultureInfo.InvariantCulture, out mz))
       {
         Mz = mz;
       }
