@@ -17,6 +17,7 @@ namespace KernelOM
             Labels = new LabelServer(preferences);
             Selections = new SelectionFactory(this);
             Objects = new ObjectServer(FiniteElems);
+            Results = new StructureResults(Nodes);
         }
 
         public IRobotProjectType ProjectType { get; }
@@ -28,7 +29,7 @@ namespace KernelOM
         public List<RigidLink> RigidLinks => Nodes.RigidLinks.Links;
         public CaseServer Cases { get; } = new CaseServer();
         [JsonIgnore] public SelectionFactory Selections { get; }
-        [JsonIgnore] public StructureResults Results { get; } = new StructureResults();
+        [JsonIgnore] public StructureResults Results { get; }
 
         public RobotStructureCache CreateCache()
         {
@@ -361,23 +362,40 @@ namespace KernelOM
     }
 
     /// <summary>
-    /// The stand-in does not analyse, so every displacement is zero.
+    /// The stand-in does not analyse, so every displacement is zero; a node that the structure
+    /// does not hold has no results, and reading them fails.
     /// </summary>
     public class StructureResults
     {
+        public StructureResults(NodeServer nodes)
+        {
+            Nodes = new NodeResults { Displacements = new DisplacementResults(nodes) };
+        }
+
         public int Available { get; set; }
-        public NodeResults Nodes { get; } = new NodeResults();
+        public NodeResults Nodes { get; }
     }
 
     public class NodeResults
     {
-        public DisplacementResults Displacements { get; } = new DisplacementResults();
+        public DisplacementResults Displacements { get; init; }
     }
 
     public class DisplacementResults
     {
+        private readonly NodeServer nodes;
+
+        public DisplacementResults(NodeServer nodes)
+        {
+            this.nodes = nodes;
+        }
+
         public IRobotDisplacementData Value(int node, int loadCase)
         {
+            if (!nodes.ContainsKey(node))
+            {
+                throw new COMException("No results for node " + node);
+            }
             return new IRobotDisplacementData();
         }
     }

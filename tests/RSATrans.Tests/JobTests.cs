@@ -232,6 +232,12 @@ namespace Autodesk.RSATrans.Tests
             Assert.Contains("DZ (mm): 0.00", shell.Printed);
             Assert.EndsWith("RSA model saved: 'model.rtd'", shell.Printed.Trim());
 
+            // Of nodes 1 to 10 only those that the model holds have results.
+            var few = ProgramRun.Start("""{ "attributes": {}, "nodes": [ "1 0 0 0", "3 1 0 0" ], "loadCases": [ { "id": 1, "name": "L", "nature": "1" } ] }""", "yes");
+            Assert.Contains("Node: 3", few.Printed);
+            Assert.DoesNotContain("Node: 2", few.Printed);
+            Assert.EndsWith("RSA model saved: 'model.rtd'", few.Printed.Trim());
+
             ProgramRun frame = Models.FrameRun;
             Assert.DoesNotContain("Analyze model...", frame.Printed);
             Assert.EndsWith("RSA model saved: 'model.rtd'", frame.Printed.Trim());

@@ -788,10 +788,15 @@ namespace Autodesk.RSATrans
                             int selectCase = 1; //skip self-weight case
                             int pos = ((KernelOM.IRobotCase)structure.Cases.GetAll().Get(selectCase)).Number;
 
-                            // Displacements are printed for nodes 1 to 10 and converted to
-                            // millimetres, so 0.0125 is shown as 12.50.
+                            // Displacements are printed for those of nodes 1 to 10 that the
+                            // model holds and converted to millimetres, so 0.0125 is shown as
+                            // 12.50.
                             for (int n = 1; n <= 10; ++n)
                             {
+                                if (jsonModel.Nodes?.Find(s => s.id == n) == null)
+                                {
+                                    continue;
+                                }
                                 KernelOM.IRobotDisplacementData disp = structure.Results.Nodes.Displacements.Value(n, pos);
 
                                 Console.WriteLine("=====================");
