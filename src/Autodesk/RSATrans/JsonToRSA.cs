@@ -155,9 +155,6 @@ namespace Autodesk.RSATrans
                     return;
                 }
 
-                // The session is closed only on the success path.
-                auth.CloseSession(auth_id);
-
                 Console.Out.Flush();
 
                 GC.Collect();
@@ -167,7 +164,16 @@ namespace Autodesk.RSATrans
             catch (Exception ex)
             {
                 ConsoleHelper.WriteError(ex.Message);
+                Environment.ExitCode = 1;
                 Thread.Sleep(20000);
+            }
+            finally
+            {
+                // The session is closed on every path once the kernel hands out its service.
+                if (auth != null)
+                {
+                    auth.CloseSession(auth_id);
+                }
             }
         }
 

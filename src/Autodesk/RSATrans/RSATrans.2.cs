@@ -10,8 +10,7 @@ namespace Autodesk.RSATrans
         [STAThread]
         public static void Main(string[] args)
         {
-            // Any exception ends the run with only its message printed; Main still returns
-            // normally.
+            // Any exception ends the run with its message printed and a failure exit code.
             try
             {
                 JsonToRSA jsonToRSA     = new JsonToRSA();
@@ -20,6 +19,7 @@ namespace Autodesk.RSATrans
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                Environment.ExitCode = 1;
             }
         }
     } // class RSATrans
