@@ -58,7 +58,7 @@ namespace Autodesk.RSATrans.Tests
         [Fact]
         public void Job3_ReadsTheModel()
         {
-            // A machine whose culture writes a decimal comma reads the model's points all the same.
+            // A machine whose culture writes a decimal comma reads the model's numbers all the same.
             CultureInfo culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             ProgramRun run;
