@@ -287,19 +287,19 @@ namespace Autodesk.RSATrans
                     var node    = jsonModel.Nodes.Find(n => n.id == elem.N1);
                     // Single-precision points serve only the edge-direction test below; node
                     // coordinates themselves come from the node cache.
-                    pointQueue.Enqueue(new Vector3((float)Convert.ToDouble(node.x), (float)Convert.ToDouble(node.y), (float)Convert.ToDouble(node.z)));
+                    pointQueue.Enqueue(new Vector3((float)node.x, (float)node.y, (float)node.z));
                 }
                 {
                     var node    = jsonModel.Nodes.Find(n => n.id == elem.N2);
-                    pointQueue.Enqueue(new Vector3((float)Convert.ToDouble(node.x), (float)Convert.ToDouble(node.y), (float)Convert.ToDouble(node.z)));
+                    pointQueue.Enqueue(new Vector3((float)node.x, (float)node.y, (float)node.z));
                 }
                 {
                     var node    = jsonModel.Nodes.Find(n => n.id == elem.N3);
-                    pointQueue.Enqueue(new Vector3((float)Convert.ToDouble(node.x), (float)Convert.ToDouble(node.y), (float)Convert.ToDouble(node.z)));
+                    pointQueue.Enqueue(new Vector3((float)node.x, (float)node.y, (float)node.z));
                 }
                 if (nodeCount == 4) {
                     var node    = jsonModel.Nodes.Find(n => n.id == elem.N4);
-                    pointQueue.Enqueue(new Vector3((float)Convert.ToDouble(node.x), (float)Convert.ToDouble(node.y), (float)Convert.ToDouble(node.z)));
+                    pointQueue.Enqueue(new Vector3((float)node.x, (float)node.y, (float)node.z));
                 }
                 // Repeating the first point closes the loop, so edge i runs from point i to point
                 // i+1; a quad gives five points and four edges.
@@ -309,27 +309,26 @@ namespace Autodesk.RSATrans
                 for (int axis = 0; axis < 2; ++axis)
                 {
                     // Pick the edge most nearly along the positive global X axis, then Y. Here
-                    // angle is the cosine between edge and axis, and deviation is 0 for parallel,
+                    // cosine is taken between edge and axis, and deviation is 0 for parallel,
                     // 1 for perpendicular and 2 for opposite. Any edge with a non-zero cosine and
                     // deviation under 2 qualifies. Y is therefore tried only when every edge is
                     // exactly perpendicular to X or degenerate, e.g. an element lying in the YZ
                     // plane.
                     Vector3 axisVector      = new Vector3(axis == 0 ? 1.0f : 0.0f, axis == 0 ? 0.0f : 1.0f, 0.0f);
                     int     iShiftCount     = -1;
-                    double  smallestAngle   = 2;
+                    double  smallestDeviation = 2;
                     for (int iPointInQueue = 0; iPointInQueue < nodeCount; ++iPointInQueue)
                     {
-                        Vector3 vector3 = Vector3.Subtract(pointQueue.ElementAt(iPointInQueue + 1), pointQueue.ElementAt(iPointInQueue));
-                        Vector3 vector = Vector3.Normalize(vector3);
-                        double  angle           = Vector3.Dot(vector, axisVector);
-                        double  deviation       = Math.Abs(angle - 1.0);
+                        Vector3 vector = Vector3.Normalize(Vector3.Subtract(pointQueue.ElementAt(iPointInQueue + 1), pointQueue.ElementAt(iPointInQueue)));
+                        double  cosine          = Vector3.Dot(vector, axisVector);
+                        double  deviation       = Math.Abs(cosine - 1.0);
                         // The epsilon scales with the cosine, so the test against it rejects only
                         // an exactly perpendicular edge; a deviation within about 1e-5 counts as
                         // aligned and ends the search early.
-                        double  epsilon         = Math.Abs(angle * 0.00001);
-                        if (deviation < smallestAngle && Math.Abs(angle) > epsilon)
+                        double  epsilon         = Math.Abs(cosine * 0.00001);
+                        if (deviation < smallestDeviation && Math.Abs(cosine) > epsilon)
                         {
-                            smallestAngle   = deviation;
+                            smallestDeviation = deviation;
                             iShiftCount     = iPointInQueue;
                         }
                         if (deviation <= epsilon)
