@@ -387,11 +387,11 @@ namespace Autodesk.RSATrans
             // ProcessSingleElems then makes one unnamed panel per active element left over whose
             // section has a material, including those of groups that produced no panels.
             List< int > processed_elem  = new List< int >();
-            int elemCount   = this.ProcessGroupedElems(namedModelGroups, processed_elem);
-            elemCount       += this.ProcessSingleElems(processed_elem);
+            int panelCount  = this.ProcessGroupedElems(namedModelGroups, processed_elem);
+            panelCount      += this.ProcessSingleElems(processed_elem);
             
-            if (elemCount > 0)
-                ConsoleHelper.WriteCount("panel", elemCount);
+            if (panelCount > 0)
+                ConsoleHelper.WriteCount("panel", panelCount);
         }
 
         // -----------------------------------------------------------------
@@ -411,11 +411,11 @@ namespace Autodesk.RSATrans
                 return 0;   // no valid panels
             
             JsonMaterial                material        = jsonModel.Materials.Find(m => m.Id == section.MaterialId);
-            bool                        bIsOrhotropic   = material.IsOrthotropic();
+            bool                        isOrthotropic   = material.IsOrthotropic();
             // For Depth 0.2 and material C30 this gives "Iso t=0.2 C30" or "Ortho t=0.2 C30", the
             // name FESectionLabels stored. Depth is formatted with the current culture, so a
             // comma-decimal culture gives "Iso t=0,2 C30".
-            string                      thickness       = ( bIsOrhotropic ? "Ortho t=" : "Iso t=") + section.Depth.ToString() + " " + material.Name;
+            string                      thickness       = ( isOrthotropic ? "Ortho t=" : "Iso t=") + section.Depth.ToString() + " " + material.Name;
 
             for (int panelIndex = 1; panelIndex <= panelCollection.Count; ++panelIndex)
             {
@@ -437,27 +437,26 @@ namespace Autodesk.RSATrans
 
         private int ProcessSingleElems(List< int >processed_elem)
         {
-            int elemCount   = 0;
+            int panelCount  = 0;
             foreach (JsonElem elem in jsonModel.Elems)
             {
                 // Skip unnecessary panels
                 if (elem.Inactive || processed_elem.Contains(elem.Id))
                     continue;
 
-                var elemInRsa   = structure.FiniteElems.Get(elem.Id);
-                IRobotFiniteElement? robotFiniteElement = elemInRsa as IRobotFiniteElement;
+                IRobotFiniteElement? robotFiniteElement = structure.FiniteElems.Get(elem.Id) as IRobotFiniteElement;
                 // The element number equals the JSON id because CreateFE created it with that id;
                 // each call passes one element and an empty panel name.
-                elemCount       += this.GeneratePanels(robotFiniteElement.Number.ToString(), elem.SectionId, "");
+                panelCount      += this.GeneratePanels(robotFiniteElement.Number.ToString(), elem.SectionId, "");
             }
-            return elemCount;
+            return panelCount;
         }
 
         // -----------------------------------------------------------------
 
         private int ProcessGroupedElems(List<NamedModelGroup> groups_in, List<int> processed_elem)
         {
-            int                                         elemCount   = 0;
+            int                                         panelCount  = 0;
             // Each output entry pairs a section id with the ids sharing that section, so one panel
             // set gets one thickness label. Example: group "Deck" with elements 1 and 2 on section
             // 5 and element 3 on section 6 gives "1 2" for section 5 and "3" for section 6, both
@@ -471,10 +470,10 @@ namespace Autodesk.RSATrans
                 int count   = this.GeneratePanels(elemList, pair.Key, pair.Value.Name);
                 if (count > 0){
                     processed_elem.AddRange(pair.Value.List);	// elements consumed by panels => make sure they are not processed again
-                    elemCount += count;
+                    panelCount += count;
                 }
             }
-            return elemCount;
+            return panelCount;
         }
 
         // -----------------------------------------------------------------
@@ -641,32 +640,32 @@ namespace Autodesk.RSATrans
                 // number is the JSON Id. Type values other than 3 and 4 give a case with no
                 // record.
                 RobotSimpleCase simpleCase = structure.Cases.CreateSimple(loadCase.Id, loadCase.Name, (IRobotCaseNature)(loadCase.Nature - 1), IRobotCaseAnalizeType.I_CAT_STATIC_LINEAR);
-                IRobotLoadRecord?   loadRecordBar   = null;
-                int barRecordId = 0;
+                IRobotLoadRecord?   loadRecord      = null;
+                int recordId = 0;
                 switch (loadCase.Type)
                 {
-                    case 3:     // point
-                        barRecordId = simpleCase.Records.New(IRobotLoadRecordType.I_LRT_BAR_UNIFORM);
-                        loadRecordBar  = simpleCase.Records.Get(barRecordId);
+                    case 3:     // bar
+                        recordId = simpleCase.Records.New(IRobotLoadRecordType.I_LRT_BAR_UNIFORM);
+                        loadRecord  = simpleCase.Records.Get(recordId);
                         // Values 0 to 5 take Fx, Fy, Fz, Mx, My and Mz in that order.
-                        loadRecordBar!.SetValue(0, loadCase.Fx);
-                        loadRecordBar.SetValue(1, loadCase.Fy);
-                        loadRecordBar.SetValue(2, loadCase.Fz);
-                        loadRecordBar.SetValue(3, loadCase.Mx);
-                        loadRecordBar.SetValue(4, loadCase.My);
-                        loadRecordBar.SetValue(5, loadCase.Mz);
+                        loadRecord!.SetValue(0, loadCase.Fx);
+                        loadRecord.SetValue(1, loadCase.Fy);
+                        loadRecord.SetValue(2, loadCase.Fz);
+                        loadRecord.SetValue(3, loadCase.Mx);
+                        loadRecord.SetValue(4, loadCase.My);
+                        loadRecord.SetValue(5, loadCase.Mz);
                         if (loadCase.Members != null && loadCase.Members.Any())
-                            loadRecordBar.Objects.FromText(string.Join(" ", loadCase.Members));
+                            loadRecord.Objects.FromText(string.Join(" ", loadCase.Members));
                         break;
                     case 4:     // surface
-                        barRecordId = simpleCase.Records.New(IRobotLoadRecordType.I_LRT_UNIFORM);
-                        loadRecordBar  = simpleCase.Records.Get(barRecordId);
-                        loadRecordBar!.SetValue(0, loadCase.Fx);
-                        loadRecordBar.SetValue(1, loadCase.Fy);
-                        loadRecordBar.SetValue(2, loadCase.Fz);
-                        loadRecordBar.SetValue(3, loadCase.Mx);
-                        loadRecordBar.SetValue(4, loadCase.My);
-                        loadRecordBar.SetValue(5, loadCase.Mz);
+                        recordId = simpleCase.Records.New(IRobotLoadRecordType.I_LRT_UNIFORM);
+                        loadRecord  = simpleCase.Records.Get(recordId);
+                        loadRecord!.SetValue(0, loadCase.Fx);
+                        loadRecord.SetValue(1, loadCase.Fy);
+                        loadRecord.SetValue(2, loadCase.Fz);
+                        loadRecord.SetValue(3, loadCase.Mx);
+                        loadRecord.SetValue(4, loadCase.My);
+                        loadRecord.SetValue(5, loadCase.Mz);
                         // Sections take precedence over Members; they expand to the ids of all
                         // JSON elements with those section ids.
                         if (loadCase.Sections != null && loadCase.Sections.Any())
@@ -676,7 +675,7 @@ namespace Autodesk.RSATrans
                             {
                                 elements.AddRange(jsonModel.Elems.Where(s => s.SectionId == sectionId).Select(s => s.Id));
                             }
-                            loadRecordBar.Objects.FromText(string.Join(" ", elements));
+                            loadRecord.Objects.FromText(string.Join(" ", elements));
                         }
                         else if (loadCase.Members != null && loadCase.Members.Any())
                         {
@@ -685,7 +684,7 @@ namespace Autodesk.RSATrans
                             List< int >  elementList     = GetLoadcaseElements(loadCase);
                             List< int >  panelNumberList = GetAssociatedPanels(elementList);
                             if (panelNumberList.Count > 0)
-                                loadRecordBar.Objects.AddText(string.Join(" ", panelNumberList.ToArray()));
+                                loadRecord.Objects.AddText(string.Join(" ", panelNumberList));
                         }
                         break;
                     default:
@@ -704,11 +703,10 @@ namespace Autodesk.RSATrans
             // Members text is read as a finite-element selection, which is cleared afterwards so
             // it is left empty.
             RobotSelection elementSelection  = structure.Selections.Get(IRobotObjectType.I_OT_FINITE_ELEMENT);
-            elementSelection.FromText(string.Join(" ", loadCase.Members.ToArray()));
+            elementSelection.FromText(string.Join(" ", loadCase.Members));
             for (int elementSelectionIndex = 1; elementSelectionIndex <= elementSelection.Count; ++elementSelectionIndex)
             {
-                var element = structure.FiniteElems.Get(elementSelection.Get(elementSelectionIndex));
-                IRobotFiniteElement? finiteElement = element as IRobotFiniteElement;
+                IRobotFiniteElement? finiteElement = structure.FiniteElems.Get(elementSelection.Get(elementSelectionIndex)) as IRobotFiniteElement;
                 elements.Add(finiteElement.Number);
             }
             elementSelection.Clear();
