@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text.Json;
-using Autodesk.RSATrans;
 using System.Threading;
 using System.Runtime.CompilerServices;
 
@@ -181,8 +180,7 @@ namespace Autodesk.RSATrans
         {
             using (var file = new StreamReader(settings.Input))
             {
-                string wholeStr = file.ReadToEnd();
-                jsonModel = JsonSerializer.Deserialize<JsonModel>(wholeStr);
+                jsonModel = JsonSerializer.Deserialize<JsonModel>(file.ReadToEnd());
                 // Convert runs right after deserialising, so every later step works with the
                 // converted model.
                 jsonModel.Convert();
@@ -303,14 +301,14 @@ namespace Autodesk.RSATrans
 
                 if (release.start != null)
                 {
-                    for (int i = 0; i < 6; ++i)
+                    for (int i = 0; i < ReleaseEnd.NDIR; ++i)
                     {
                         SetReleaseData(release.start, data.StartNode, i);
                     }
                 }
                 if (release.end != null)
                 {
-                    for (int i = 0; i < 6; ++i)
+                    for (int i = 0; i < ReleaseEnd.NDIR; ++i)
                     {
                         SetReleaseData(release.end, data.EndNode, i);
                     }
@@ -601,13 +599,13 @@ namespace Autodesk.RSATrans
             if (isOrtho)
             {
                 thickness.ThicknessType = KernelOM.IRobotThicknessType.I_TT_ORTHOTROPIC;
-                KernelOM.RobotThicknessOrthoData temp = thickness.Data as KernelOM.RobotThicknessOrthoData;
-                temp.Type = KernelOM.IRobotThicknessOrthoType.I_TOT_MATERIAL;
-                temp.H = section.Depth;
+                KernelOM.RobotThicknessOrthoData orthoData = thickness.Data as KernelOM.RobotThicknessOrthoData;
+                orthoData.Type = KernelOM.IRobotThicknessOrthoType.I_TOT_MATERIAL;
+                orthoData.H = section.Depth;
                 // N1 is the stiffness ratio, so Exx = 12 and Eyy = 8 give 1.5.
-                temp.N1 = mat.Exx / mat.Eyy;
-                temp.N2 = 1;
-                temp.DirType = KernelOM.IRobotThicknessOrthoDirType.I_TODT_DIR_X;
+                orthoData.N1 = mat.Exx / mat.Eyy;
+                orthoData.N2 = 1;
+                orthoData.DirType = KernelOM.IRobotThicknessOrthoDirType.I_TODT_DIR_X;
             }
             else
             {
@@ -675,7 +673,7 @@ namespace Autodesk.RSATrans
         /// </summary>
         private void SetReleaseData(ReleaseEnd release, KernelOM.IRobotBarEndReleaseData barEndReleaseData, int index)
         {
-            if (index < 0 || index >= 6)
+            if (index < 0 || index >= ReleaseEnd.NDIR)
             {
                 return;
             }
@@ -792,7 +790,7 @@ namespace Autodesk.RSATrans
                             kernel.CalcEngine.SaveResultsInExternalFile = true;
 
                             int selectCase = 1; //skip self-weight case
-                            int pos = ((KernelOM.IRobotCase)structure.Cases.GetAll().Get(selectCase)).Number;
+                            int caseNumber = ((KernelOM.IRobotCase)structure.Cases.GetAll().Get(selectCase)).Number;
 
                             // Displacements are printed for those of nodes 1 to 10 that the
                             // model holds and converted to millimetres, so 0.0125 is shown as
@@ -803,7 +801,7 @@ namespace Autodesk.RSATrans
                                 {
                                     continue;
                                 }
-                                KernelOM.IRobotDisplacementData disp = structure.Results.Nodes.Displacements.Value(n, pos);
+                                KernelOM.IRobotDisplacementData disp = structure.Results.Nodes.Displacements.Value(n, caseNumber);
 
                                 Console.WriteLine("=====================");
                                 Console.WriteLine("Node: {0}", n);
