@@ -138,7 +138,7 @@ namespace Autodesk.RSATrans
     }
 
     // =================================================================
-    // STRUCURE-LINE
+    // STRUCTURE LINE
     // =================================================================
     enum StructureLineTypes
     {
